@@ -1,0 +1,5 @@
+using UnityEngine;
+public static partial class Scenes
+{
+    static void Gameplay() { }
+}
