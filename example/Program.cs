@@ -48,9 +48,9 @@ public static class Host
                 case "key": Input.PressKey(Enum.Parse<KeyCode>(words[1])); Frames(1); break;
                 case "hold": case "release": Hold(words[1], words[0] == "hold"); break;
                 case "axis": Input.SetAxis(words[1], Num(words[2])); break;
-                case "click": Click(Find(words[1], true), words[2], words.ElementAtOrDefault(3)); Frames(1); break;
-                case "down": Pointer<IPointerDownHandler>(words[1], h => h.OnPointerDown(new PointerEventData())); Frames(1); break;
-                case "up": Pointer<IPointerUpHandler>(words[1], h => h.OnPointerUp(new PointerEventData())); Frames(1); break;
+                case "click": Event(() => Click(Find(words[1], true), words[2], words.ElementAtOrDefault(3))); break;
+                case "down": Event(() => Pointer<IPointerDownHandler>(words[1], h => h.OnPointerDown(new PointerEventData()))); break;
+                case "up": Event(() => Pointer<IPointerUpHandler>(words[1], h => h.OnPointerUp(new PointerEventData()))); break;
                 case "drag": Drag(words[1], new Vector2(Num(words[2]), Num(words[3])), int.Parse(words[4])); break;
                 case "show": Console.WriteLine(words.Length > 1 ? Describe(Find(words[1], false)) : Describe()); break;
                 default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -60,6 +60,14 @@ public static class Host
         {
             Console.WriteLine($"cannot {line}: {e.Message}");
         }
+    }
+
+    /// <summary>A frame whose pointer events are the host's; an error in them is printed.</summary>
+    static void Event(Action events)
+    {
+        Exception error = null;
+        Engine.Frame(Step, () => { try { events(); } catch (ArgumentException e) { error = e; } });
+        if (error != null) throw error;
     }
 
     static float Num(string s) => float.Parse(s, CultureInfo.InvariantCulture);
@@ -111,15 +119,10 @@ public static class Host
 
     static void Drag(string name, Vector2 delta, int frames)
     {
-        Pointer<IBeginDragHandler>(name, h => h.OnBeginDrag(new PointerEventData()));
-        Frames(1);
+        Event(() => Pointer<IBeginDragHandler>(name, h => h.OnBeginDrag(new PointerEventData())));
         for (int i = 0; i < frames; i++)
-        {
-            Pointer<IDragHandler>(name, h => h.OnDrag(new PointerEventData { delta = delta }));
-            Frames(1);
-        }
-        Pointer<IEndDragHandler>(name, h => h.OnEndDrag(new PointerEventData()));
-        Frames(1);
+            Event(() => Pointer<IDragHandler>(name, h => h.OnDrag(new PointerEventData { delta = delta })));
+        Event(() => Pointer<IEndDragHandler>(name, h => h.OnEndDrag(new PointerEventData())));
     }
 
     static string Describe()
@@ -136,7 +139,7 @@ public static class Host
     /// <summary>activeSelf, pose, and each component's public and serialized fields.</summary>
     public static string Describe(GameObject g)
     {
-        var lines = new List<string> { $"{g.name} active {g.activeSelf} position {g.transform.position} euler {g.transform.eulerAngles} local {g.transform.localPosition}" };
+        var lines = new List<string> { $"{g.name} active {g.activeSelf} position {g.transform.position} euler {g.transform.eulerAngles} local {g.transform.localPosition} scale {g.transform.localScale}" };
         foreach (var c in g.GetComponents<Component>().Skip(1))
         {
             var parts = new List<string>();

@@ -62,12 +62,13 @@ namespace UnityEngine
             foreach (var g in Objects.ToList()) if (g.activeInHierarchy) WakeObject(g);
         }
 
-        /// <summary>One frame of <paramref name="realDelta"/> seconds of real time.</summary>
-        public static void Frame(float realDelta)
+        /// <summary>One frame of <paramref name="realDelta"/> seconds of real time; the host's pointer events come first.</summary>
+        public static void Frame(float realDelta, Action hostEvents = null)
         {
             Time.deltaTime = realDelta * Time.timeScale;
             Time.Advance(Time.deltaTime);
             RunStarts();
+            hostEvents?.Invoke();
             float delta = Time.deltaTime;
             _fixedAccumulator += delta;
             while (_fixedAccumulator >= Time.fixedDeltaTime - 1e-6)

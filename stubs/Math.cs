@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             double d = radians * 180 / Math.PI % 360;
             if (d < 0) d += 360;
-            return d > 359.9995 ? 0 : (float)d;
+            return d > 359.9995 ? 0 : (float)d + 0f;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -9,7 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        string _name;
+        public string name { get => this is Component c && c.gameObject != null ? c.gameObject.name : _name; set => _name = value; }
         internal bool _destroyed;
 
         public static bool operator ==(Object a, Object b)
