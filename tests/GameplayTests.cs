@@ -7,8 +7,6 @@ public class GameplayTests : GameTest
 {
     const string Manager = "Gamemanager";
 
-    protected static void Play(int level) => Run("wait 3.1", $"click MainMenuManager OnLevelSelection {level}");
-
     static AudioMixerSnapshot Snapshot() => Field<AudioMixerSnapshot>(Get<Gamemanager>(Manager), "_pause").audioMixer.current;
 
     [Fact]
