@@ -1,5 +1,5 @@
 // The host's part: the Gameplay scene. The player starts facing +z; a static enemy stands straight
-// ahead, a patrolling one walks a path behind it, a wall is ahead-left and a metal box ahead-right.
+// ahead, a patrolling one walks a path to its left, out of its line of fire, a wall is ahead-left and a metal box ahead-right.
 using System.Collections.Generic;
 using System.Linq;
 using SWS;
@@ -68,7 +68,7 @@ public static partial class Scenes
 
         // ---- Pool ----
         var bullet = Make("Bullet", prefabs);
-        Add<Bullet>(bullet, "_bulletLifeInterval", 2f, "_bulletSpeed", 100f, "_bulletImpactForce", 5f, "_bulletDemage", 10f,
+        Add<Bullet>(bullet, "_bulletLifeInterval", 2f, "_bulletSpeed", 100f, "_bulletImpactForce", 5f, "_bulletDemage", 4f,
             "_localLayerMask", (LayerMask)(1 | 1 << WallLayer | 1 << EnemyLayer | 1 << PlayerLayer));
         GameObject Effect(string name)
         {
@@ -175,8 +175,8 @@ public static partial class Scenes
         var mind = Make("Central Mind", level, tag: "Central Mind");
         Add<AudioSource>(mind);
         Unit(mind, "Enemy Static", Enemy.Enemy_Type.Static, false, new Vector3(5, 1, 15));
-        var patrol = Unit(mind, "Enemy Patrol", Enemy.Enemy_Type.Dynamic, false, new Vector3(-2, 1, 22));
-        var route = Path(mind, "Patrol Path", new Vector3(-2, 1, 22), new Vector3(1, 1, 22), new Vector3(4, 1, 22), new Vector3(8, 1, 22));
+        var patrol = Unit(mind, "Enemy Patrol", Enemy.Enemy_Type.Dynamic, false, new Vector3(-6, 1, 22));
+        var route = Path(mind, "Patrol Path", new Vector3(-6, 1, 22), new Vector3(-4, 1, 22), new Vector3(-2, 1, 22), new Vector3(0, 1, 22));
         var rest = new UnityEvent();
         rest.persistentCalls.Add(new PersistentCall { target = patrol.GetComponent<Enemy>(), methodName = "putEnemyToRest" });
         Add<splineMove>(patrol, "pathContainer", route.GetComponent<PathManager>(),
