@@ -33,7 +33,7 @@ public static partial class Scenes
         Add<TouchZone>(Make("Touch Zone", hud), "_horizontalAxis", "Mouse X", "_verticalAxis", "Mouse Y", "_senstivity", 0.1f);
         Add<Left_Right_Btn>(Make("Left", hud), "is_Left", true);
         Add<Left_Right_Btn>(Make("Right", hud));
-        MiniMap(hud);
+        Map(hud, prefabs);
         var dialogs = Make("Dialogs", hud, active: false);
         var win = Make("Win Dialog", dialogs, active: false);
         var next = Make("Next Button", win);
@@ -242,14 +242,16 @@ public static partial class Scenes
         .After("Burst", "Aim", 1)
         .After("Single", "Aim", 1);
 
-    static void MiniMap(GameObject hud)
+    static void Map(GameObject hud, GameObject prefabs)
     {
         var map = Make("Mini Map", hud);
         Set(map.AddComponent<RectTransform>(), "sizeDelta", new Vector2(200, 200));
-        Add<InnerMap>(map);
         var arrow = Make("Map Arrow", map);
         arrow.AddComponent<RectTransform>();
         Add<Image>(arrow);
-        Add<MapArrow>(arrow);
+        var icon = Make("Marker Icon", prefabs);
+        Add<Image>(icon);
+        Add<MiniMap>(map, "_innerMap", Add<InnerMap>(map), "_mapArrow", Add<MapArrow>(arrow),
+            "_markerIconPrefab", icon.AddComponent<RectTransform>(), "_mapScale", 5f);
     }
 }

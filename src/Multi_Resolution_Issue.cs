@@ -16,7 +16,7 @@ public class Multi_Resolution_Issue : MonoBehaviour {
 	//FUNCTION TO SET THE SCALE OF THE GUI TEXTURES AS PER SCREEN RESOLUTION
 	void setScale(){
 		//CALUCLATE WIDTH AND HEIGHT RATIOS
-		_widthToHeightRatio = Screen.width/Screen.height;
+		_widthToHeightRatio = (float)Screen.width/Screen.height;
 
 		//NOW ASSIGN VALUE FOR WIDTH AND HEIGHT ACCORDINGLY
 		transform.localScale = new Vector3(_definedResoulution.x,_definedResoulution.y*_widthToHeightRatio,1f);
