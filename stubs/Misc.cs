@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static void Reset() { _time = 0; _timeScale = 1; deltaTime = 0; fixedDeltaTime = 0.02f; }
     }
 
-    public enum KeyCode { None, Escape, R, LeftShift }
+    public enum KeyCode { Escape, R, LeftShift }
 
     public static class Input
     {
