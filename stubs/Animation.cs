@@ -122,7 +122,7 @@ namespace UnityEngine
         /// <summary>Each animator of an active object whose scripts have started.</summary>
         internal static void UpdateAll()
         {
-            foreach (var a in Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<Animator>().ToList())
+            foreach (var a in FindObjectsOfType<Animator>())
                 if (!a._destroyed && a.gameObject.activeInHierarchy && a.gameObject.Components.OfType<MonoBehaviour>().All(m => m._started))
                     a.Tick();
         }

@@ -46,9 +46,6 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         const int IgnoreRaycastLayer = 2;
 
-        internal static IEnumerable<Collider> Colliders() =>
-            Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<Collider>();
-
         /// <summary>Slab test; a ray that starts inside a box does not hit it.</summary>
         static bool Hit(Collider c, Vector3 o, Vector3 d, float max, out RaycastHit hit)
         {
@@ -87,7 +84,7 @@ namespace UnityEngine
 
         static IEnumerable<RaycastHit> Cast(Vector3 o, Vector3 d, float max, int mask)
         {
-            foreach (var c in Colliders().ToList())
+            foreach (var c in Object.FindObjectsOfType<Collider>())
                 if ((mask & (1 << c.gameObject.layer)) != 0 && Hit(c, o, d, max, out var h)) yield return h;
         }
 
@@ -95,7 +92,7 @@ namespace UnityEngine
         {
             float best = float.NegativeInfinity;
             Vector3 half = body.HalfSize;
-            foreach (var c in Colliders().ToList())
+            foreach (var c in Object.FindObjectsOfType<Collider>())
             {
                 if (c.isTrigger || c.gameObject == body.gameObject) continue;
                 Vector3 lo = c.Min, hi = c.Max;
@@ -123,7 +120,7 @@ namespace UnityEngine
         /// <summary>After each fixed step: forces, gravity, motion, and stopping on top of what is under.</summary>
         internal static void Step(float dt)
         {
-            foreach (var rb in Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.Components).OfType<Rigidbody>().ToList())
+            foreach (var rb in FindObjectsOfType<Rigidbody>())
             {
                 rb.velocity += rb._force / rb.mass * dt;
                 rb._force = Vector3.zero;

@@ -7,7 +7,11 @@ public class BulletTests : GameTest
     static T Active<T>(string prefix) where T : Component =>
         Engine.Objects.Where(o => o.activeInHierarchy && o.name.StartsWith(prefix + "(Clone)")).Select(o => o.GetComponent<T>()).FirstOrDefault();
 
-    static void Shoot() => Run("click Gamemanager onShootingDown", "wait 0.1", "click Gamemanager onShootingUp", "wait 0.2");
+    static void Shoot()
+    {
+        Fire(0.1f);
+        Run("wait 0.2");
+    }
 
     static void Turn(float degrees) => Run($"drag \"Touch Zone\" {degrees / 3} 0 30", "wait 1");
 

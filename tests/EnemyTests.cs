@@ -9,11 +9,15 @@ public class EnemyTests : GameTest
     static string State(string enemy) => Get<Animator>(enemy).currentState;
 
     /// <summary>The first shot, fired to the left of every unit.</summary>
-    static void AlertByShot() => Run("drag \"Touch Zone\" -20 0 30", "click Gamemanager onShootingDown", "wait 0.15", "click Gamemanager onShootingUp");
-
-    static void Kill(Enemy enemy)
+    static void AlertByShot()
     {
-        for (int i = 0; i < 3; i++) enemy.bulletHit(Vector3.forward, enemy.transform.position);
+        Run("drag \"Touch Zone\" -20 0 30");
+        Fire(0.15f);
+    }
+
+    static void KillAndWait(Enemy enemy)
+    {
+        Kill(enemy);
         Run("wait 0.05");
     }
 
@@ -74,7 +78,7 @@ public class EnemyTests : GameTest
         var marker = unit.GetComponent<MapMarker>();
         unit.bulletHit(Vector3.forward, unit.transform.position);
         Assert.Equal("need backup", unit.gameObject.GetComponents<AudioSource>()[1].lastClip.name);
-        Kill(unit);
+        KillAndWait(unit);
         Assert.True(ragdoll.activeSelf);
         Assert.Null(ragdoll.transform.parent);
         Assert.True(ragdoll.GetComponent<Rigidbody>().velocity.z > 2);
@@ -90,7 +94,7 @@ public class EnemyTests : GameTest
         Play(1);
         Run("wait 0.5");
         var mind = Get<CentralMind>("Central Mind");
-        Kill(Get<Enemy>("Enemy Static"));
+        KillAndWait(Get<Enemy>("Enemy Static"));
         var first = Living.Single(e => e.name == "Terrorist(Clone)");
         Assert.Equal(2, mind._availablePaths.Count);
         Assert.DoesNotContain(first._wayPointIndex, mind._availablePaths.Cast<PathManager>());
@@ -98,12 +102,12 @@ public class EnemyTests : GameTest
         Assert.Equal(5f, first.GetComponent<splineMove>().speed);
         Assert.Contains(first._wayPointIndex.waypoints.Skip(1).Take(2), w => w.position == first.transform.position);
 
-        Kill(Get<Enemy>("Enemy Patrol"));
+        KillAndWait(Get<Enemy>("Enemy Patrol"));
         Assert.Equal(2, Living.Length);
-        Kill(first);
+        KillAndWait(first);
         Assert.Single(Living);
         Assert.Contains(first._wayPointIndex, mind._availablePaths.Cast<PathManager>());
-        Kill(Living[0]);
+        KillAndWait(Living[0]);
         Assert.Equal("4/4", TextOf("Kill"));
         Run("wait 2");
         Assert.False(Obj("Win Dialog").activeSelf);

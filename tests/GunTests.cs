@@ -9,9 +9,6 @@ public class GunTests : GameTest
     static GunController.ShootingProperties Ammo(string gun) =>
         Field<GunController.ShootingProperties>(Get<GunController>(gun), "_localShootingProperties");
 
-    static void Fire(float seconds = 0.05f) =>
-        Run($"click {Manager} onShootingDown", $"wait {seconds}", $"click {Manager} onShootingUp");
-
     protected static T[] Pooled<T>() where T : Component => Engine.Objects.SelectMany(o => o.GetComponents<T>()).ToArray();
 
     [Fact]

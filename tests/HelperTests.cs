@@ -15,7 +15,7 @@ public class HelperTests : GameTest
     {
         Run("wait 0.5");
         var unit = Get<Enemy>("Enemy Static");
-        for (int i = 0; i < 3; i++) unit.bulletHit(Vector3.forward, unit.transform.position);
+        Kill(unit);
         return unit;
     }
 
