@@ -49,11 +49,14 @@ public static partial class Scenes
             "_singleFootStepLength", 1f, "_footStepSoundTarget", 1f, "_walkingFootStepSoundSpeed", 2f, "_runningFootStepSoundSpeed", 3f,
             "_footStepsSound", new[] { Clip("step 1"), Clip("step 2"), Clip("step 3") });
         Add<Camera>(Make("Weapon Camera", camera, tag: "Weapon Camera"), "cullingMask", 1 << GunLayer);
-        var rifle = Gun(camera, "Rifle", 0, GunController.Weapon_Type.Rifle, GunController.Shooting_Mode.Auto, GunController.Loading_Mode.PostLoad, true);
-        var sniper = Gun(camera, "Sniper", 1, GunController.Weapon_Type.Sniper, GunController.Shooting_Mode.Single, GunController.Loading_Mode.Preload, false);
+        var holder = Make("Weapon Holder", camera, layer: GunLayer); // bobs the guns, which GunController aims
+        Add<GunLocalBob>(holder, "_bobSpeedIdle", 0.01f, "_bobSpeedWalking", 0.1f, "_bobSpeedRunning", 0.15f, "_bobSpeedJumping", 0.05f,
+            "_bobSmoothing", 5f, "_bobJumpSmoothing", 5f);
+        var rifle = Gun(holder, "Rifle", 0, GunController.Weapon_Type.Rifle, GunController.Shooting_Mode.Auto, GunController.Loading_Mode.PostLoad, true);
+        var sniper = Gun(holder, "Sniper", 1, GunController.Weapon_Type.Sniper, GunController.Shooting_Mode.Single, GunController.Loading_Mode.Preload, false);
         Set(rifle.GetComponent<GunController>(), "_nextGun", sniper);
         Set(sniper.GetComponent<GunController>(), "_nextGun", rifle);
-        Add<FPSController>(playerObject, "_walkSpeed", 3f, "_runSpeed", 6f, "_strafeSpeed", 3f, "_jumpSpeed", 5f,
+        Add<FPSController>(playerObject, "_walkSpeed", 3f, "_runSpeed", 6f, "_strafeSpeed", 3f, "_jumpSpeed", 5f, "_walking", true,
             "_localCharacterControllerSettings", new FPSController.AdvancedCharacterControllerSettings
             { _gravityMultiplier = 2, _zeroFrictionMaterial = new PhysicMaterial("zero friction"), _highFrictionMaterial = new PhysicMaterial("high friction") });
         Add<Player_Camera_Control>(playerObject, "_cameraTransfrom", camera.transform, "_yRotationsRange", new Vector2(-60, 60),
@@ -67,7 +70,7 @@ public static partial class Scenes
             Add<DummyPosition>(Make("Hit Location " + i, playerObject, tag: "Hit Locations", position: new Vector3(i % 2 == 0 ? -2 : 2, i * 0.4f - 0.8f, 1 + i % 3)), "_size", 0.2f);
 
         // ---- Pool ----
-        var bullet = Make("Bullet", prefabs);
+        var bullet = Make("Bullet", prefabs, active: false); // saved inactive: Pools leaves bullets as they are
         Add<Bullet>(bullet, "_bulletLifeInterval", 2f, "_bulletSpeed", 100f, "_bulletImpactForce", 5f, "_bulletDemage", 4f,
             "_localLayerMask", (LayerMask)(1 | 1 << WallLayer | 1 << EnemyLayer | 1 << PlayerLayer));
         GameObject Effect(string name)
@@ -80,7 +83,7 @@ public static partial class Scenes
         var decal = Make("Decal", prefabs);
         Add<BulletDecals>(decal, "_decalLifeInterval", 5f);
         Add<FPSRandomRotateAngle>(decal);
-        Add<Pools>(Make("Pool", tag: "Pool"), "_bulletsToInstantiate", 10, "_metalPrefabsToInstantiate", 3, "_wallPrefabsToInstantiate", 3,
+        Add<Pools>(Make("Pool", tag: "Pool"), "_bulletsToInstantiate", 40, "_metalPrefabsToInstantiate", 3, "_wallPrefabsToInstantiate", 3,
             "_bulletDecalsToInstantiate", 5, "_bloodEffectsToInstantiate", 3, "_bulletPrefab", bullet, "_metalPrefab", Effect("Metal Impact"),
             "_wallPrefab", Effect("Wall Impact"), "_bulletDecals", decal, "_bloodEffect", Effect("Blood Impact"));
 
@@ -105,11 +108,11 @@ public static partial class Scenes
 
     static (AudioMixerSnapshot slow, AudioMixerSnapshot normal) DummyCameraSnapshots;
 
-    static GameObject Gun(GameObject camera, string name, int number, GunController.Weapon_Type type,
+    static GameObject Gun(GameObject holder, string name, int number, GunController.Weapon_Type type,
         GunController.Shooting_Mode mode, GunController.Loading_Mode loading, bool active)
     {
         var rest = new Vector3(0.25f, -0.25f, 0.5f);
-        var gun = Make(name, camera, layer: GunLayer, active: active, position: rest);
+        var gun = Make(name, holder, layer: GunLayer, active: active, position: rest);
         var animation = Add<Animation>(gun);
         string[] clips = { "shoot", "reload", "take in", "take out" };
         float[] lengths = { 0.1f, 1.5f, 0.5f, 0.5f };
@@ -136,8 +139,6 @@ public static partial class Scenes
                 _targetLayerMask = 0, _gunHiddingDistance = 30, _gunVisibilityDistance = 40 },
             "_gunMode", mode, "_preloadTime", 0.5f, "_loadingMode", loading,
             "_currentGun", gun, "_gunEnableTime", 0.5f, "_gunDisableTime", 0.5f, "_weaponNum", number);
-        Add<GunLocalBob>(gun, "_bobSpeedIdle", 0.01f, "_bobSpeedWalking", 0.1f, "_bobSpeedRunning", 0.15f, "_bobSpeedJumping", 0.05f,
-            "_bobSmoothing", 5f, "_bobJumpSmoothing", 5f);
         Add<WeaponMovements>(gun, "_weaponMovementAmplitude", 2f, "_smoothingSpeed", 5f);
         if (type == GunController.Weapon_Type.Rifle)
         {

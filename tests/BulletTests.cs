@@ -19,7 +19,7 @@ public class BulletTests : GameTest
     public void J20_BulletsHitWallMetalEnemyAndPlayer()
     {
         Play(1);
-        Run("wait 2.1");
+        Run("wait 1");
         Get<Pools>("Pool").fireBullet(Obj("Player").transform.position, new Vector3(5, 1, 6));
         Run("wait 0.2");
         Assert.Equal("Hp96", TextOf("HpText"));
@@ -43,7 +43,7 @@ public class BulletTests : GameTest
     public void J20_ABusyPoolFiresNothingAndBulletsReturnAtEndOfLife()
     {
         Play(1);
-        Run("wait 2.1");
+        Run("wait 1");
         var far = new Vector3(0, 500, 0);
         var bullets = Engine.Objects.Select(o => o.GetComponent<Bullet>()).Where(b => b != null && b.name.EndsWith("(Clone)")).ToArray();
         foreach (var b in bullets) Get<Pools>("Pool").fireBullet(far, new Vector3(5, 1, 0));
@@ -58,7 +58,7 @@ public class BulletTests : GameTest
     public void J21_ImpactEffectPlaysAtTheHitAndReturnsToThePool()
     {
         Play(30);
-        Run("wait 2.1");
+        Run("wait 1");
         Turn(-45);
         Shoot();
         var impact = Active<FXPools>("Wall Impact");

@@ -27,7 +27,7 @@ public class EnemyTests : GameTest
     public void J22_AlertedUnitsTurnToThePlayerAndShootUntilItDies()
     {
         Play(30);
-        Run("wait 2.1");
+        Run("wait 1");
         AlertByShot();
         Run("wait 3");
         var unit = Obj("Enemy Static").transform;

@@ -16,7 +16,7 @@ public class GunTests : GameTest
     {
         Play(1);
         var enemies = Object.FindObjectsOfType<Enemy>().Select(e => e.GetComponent<Animator>()).ToArray();
-        Run("wait 2.1", $"click {Manager} onShootingDown");
+        Run("wait 1", $"click {Manager} onShootingDown");
         var light = Obj("Muzzle Light");
         Assert.True(Until(() => light.activeSelf, 0.3f));
         Assert.True(light.GetComponent<Light>().intensity > 4);
@@ -73,7 +73,7 @@ public class GunTests : GameTest
         Run("wait 1", $"click {Manager} gunZoom", "wait 1");
         Assert.Equal(26f, Get<Camera>("Main Camera").fieldOfView, 0);
         Vector3 at = Obj("Rifle").transform.localPosition;
-        Assert.True(Vector3.Distance(new Vector3(0, -0.15f, 0.4f), at) * 2 < Vector3.Distance(new Vector3(0.25f, -0.25f, 0.5f), at));
+        Assert.True(Vector3.Distance(new Vector3(0, -0.15f, 0.4f), at) < 0.01f);
         Run($"click {Manager} gunZoom", "wait 1");
         Assert.Equal(58f, Get<Camera>("Main Camera").fieldOfView, 0);
 

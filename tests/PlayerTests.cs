@@ -7,14 +7,14 @@ public class PlayerTests : GameTest
     static Vector3 PlayerAt => Obj("Player").transform.position;
 
     [Fact]
-    public void J13_MoveRunWalkStrafeAndJump()
+    public void J13_MoveWalkRunStrafeAndJump()
     {
         Play(1);
         Run("wait 0.5");
         Assert.True(Get<FPSController>("Player").grounded);
         Assert.Equal(1f, PlayerAt.y, 2);
         Run("axis Vertical 1", "wait 1");
-        Assert.InRange(PlayerAt.z, 5.8f, 6.3f);
+        Assert.InRange(PlayerAt.z, 2.8f, 3.3f);
         Run("hold LeftShift", "wait 1", "release LeftShift", "axis Vertical 0");
         Assert.InRange(PlayerAt.z, 8.8f, 9.4f);
         Run("down Left", "wait 1", "up Left", "wait 0.5");
@@ -48,7 +48,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J15_WalkingBobsTheCameraAndGunAndStepsBackAndForth()
+    public void J15_RunningBobsTheCameraAndGunAndStepsBackAndForth()
     {
         Play(1);
         Run("wait 1");
@@ -66,6 +66,6 @@ public class PlayerTests : GameTest
         Assert.Equal(new[] { "step 1", "step 2", "step 3", "step 2", "step 1" }, heard);
         Assert.Contains(camera, x => x > 0.02f);
         Assert.Contains(camera, x => x < -0.02f);
-        Assert.NotEqual(new Vector3(0.25f, -0.25f, 0.5f), Obj("Rifle").transform.localPosition);
+        Assert.NotEqual(Vector3.zero, Obj("Weapon Holder").transform.localPosition);
     }
 }
