@@ -52,7 +52,7 @@ namespace UnityEngine
             var enabled = Behaviours.Where(b => b._enabledCalled).ToList();
             foreach (var g in old) MarkDestroyed(g);
             Objects.Clear(); Behaviours.Clear(); Invokes.Clear();
-            foreach (var b in enabled) { b._enabledCalled = false; Send(b, "OnDisable"); }
+            foreach (var b in enabled) Disable(b);
             _destroys.Clear();
             if (!_scenes.TryGetValue(name, out var build)) { Log("no scene named " + name); return; }
             Log("Scene: " + name);
@@ -164,8 +164,14 @@ namespace UnityEngine
         internal static void Deactivate(GameObject g)
         {
             foreach (var x in ActiveTree(g).ToList())
-                foreach (var b in x.Components.OfType<MonoBehaviour>().ToList())
-                    if (b._enabledCalled) { b._enabledCalled = false; Send(b, "OnDisable"); }
+                foreach (var b in x.Components.OfType<MonoBehaviour>().ToList()) Disable(b);
+        }
+
+        static void Disable(MonoBehaviour b)
+        {
+            if (!b._enabledCalled) return;
+            b._enabledCalled = false;
+            Send(b, "OnDisable");
         }
 
         internal static void Destroy(Object obj, float delay)
@@ -194,12 +200,12 @@ namespace UnityEngine
                         : new List<MonoBehaviour>();
                     MarkDestroyed(g);
                     g.transform.SetParentRaw(null);
-                    foreach (var b in enabled) { b._enabledCalled = false; Send(b, "OnDisable"); }
+                    foreach (var b in enabled) Disable(b);
                 }
                 else
                 {
                     var c = (Component)d.obj;
-                    if (c is MonoBehaviour b && b._enabledCalled) { b._enabledCalled = false; Send(b, "OnDisable"); }
+                    if (c is MonoBehaviour b) Disable(b);
                     c._destroyed = true;
                     c.gameObject.Components.Remove(c);
                 }
