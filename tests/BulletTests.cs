@@ -45,7 +45,7 @@ public class BulletTests : GameTest
         Play(1);
         Run("wait 1");
         var far = new Vector3(0, 500, 0);
-        var bullets = Engine.Objects.Select(o => o.GetComponent<Bullet>()).Where(b => b != null && b.name.EndsWith("(Clone)")).ToArray();
+        var bullets = Pooled<Bullet>().Where(b => b.name.EndsWith("(Clone)")).ToArray();
         foreach (var b in bullets) Get<Pools>("Pool").fireBullet(far, new Vector3(5, 1, 0));
         Get<Pools>("Pool").fireBullet(Vector3.zero, new Vector3(5, 1, 0));
         Assert.All(bullets, b => Assert.Equal(far, b._targetPosition));

@@ -38,7 +38,7 @@ public class EnemyTests : GameTest
         Assert.Contains(Obj("Enemy Static").GetComponents<AudioSource>()[0].lastClip.name, new[] { "burst", "single" });
         Assert.NotEqual("Hp100", TextOf("HpText"));
         var targets = Engine.Objects.Where(o => o.name.StartsWith("Hit Location") || o.name == "Player").Select(o => o.transform.position).ToList();
-        Assert.Contains(Engine.Objects.Select(o => o.GetComponent<Bullet>()).Where(b => b != null && b._targetPosition != Vector3.zero), b => targets.Contains(b._targetPosition));
+        Assert.Contains(Pooled<Bullet>(), b => targets.Contains(b._targetPosition));
 
         Run("click Player decreaseHealth 1000", "wait 1.2");
         Time.timeScale = 1;

@@ -9,8 +9,6 @@ public class GunTests : GameTest
     static GunController.ShootingProperties Ammo(string gun) =>
         Field<GunController.ShootingProperties>(Get<GunController>(gun), "_localShootingProperties");
 
-    protected static T[] Pooled<T>() where T : Component => Engine.Objects.SelectMany(o => o.GetComponents<T>()).ToArray();
-
     [Fact]
     public void J16_AutomaticFireFlashesShootsFromThePoolAndAlerts()
     {
