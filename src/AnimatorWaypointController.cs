@@ -39,7 +39,7 @@ public class AnimatorWaypointController : StateMachineBehaviour
             {
                 _localEnemyScriptReference._localSplineMove.Resume();
             }
-            _localEnemyScriptReference.CancelInvoke("makeEnemyToPatrol");
+            _localEnemyScriptReference.CancelInvoke("patrol");
         }
     }
 

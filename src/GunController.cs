@@ -376,6 +376,7 @@ public class GunController : MonoBehaviour {
 	void takeOutGun(){
 		_localAimingProperties._aimMode=false;
 		_weaponActive=false;
+		_shoot=false;
 		_localAudioSource.PlayOneShot(_localShootingClips._aimingMode);
 		_localAnimatonComponent[_localAnimationProperties._animationList[3]].time=0f;
 		_localAnimatonComponent[_localAnimationProperties._animationList[3]].speed=_localAnimationProperties._animationSpeed;
@@ -464,7 +465,7 @@ public class GunController : MonoBehaviour {
 				_localShootingProperties._ammoCount-=_localTransferAmmoCount;
 				_localShootingProperties._currentClipCount+=_localTransferAmmoCount;
 			}else{
-				int _refil = _localShootingProperties._ammoCount%_localShootingProperties._ammoPerClip;
+				int _refil = Mathf.Min(_localShootingProperties._ammoCount%_localShootingProperties._ammoPerClip,_localShootingProperties._ammoPerClip-_localShootingProperties._currentClipCount);
 				if(_localShootingProperties._currentClipCount+_refil<=_localShootingProperties._ammoPerClip){
 					_localShootingProperties._ammoCount-=_refil;
 					_localShootingProperties._currentClipCount+=_refil;

@@ -49,7 +49,7 @@ public class GunLocalBob : MonoBehaviour {
 		float _horizontalPos=0f;
 		float _verticalayPos=0f;
 		Vector3 _localEndPosition=Vector3.zero;
-		Vector3 _localJumpingPosition=Vector3.zero;
+		Vector3 _localJumpingPosition=_localMidPoint;
 
 		//GETTING RAW VALUES FROM GENERATED CURVES FOR BOB SPEED
 		_horizontalPos = Mathf.Sin(_localInputCurve*2);

@@ -101,7 +101,7 @@ public class HeadBob : MonoBehaviour {
 					_localDirection = 1;
 				}
 				//NOW INCREMENT THE INDEX ACCORDINGLY
-				_localIndex+=_localDirection;
+				_localIndex=Mathf.Clamp(_localIndex+_localDirection,0,_footStepsSound.Length-1);
 			}
 		}
 	}

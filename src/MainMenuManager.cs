@@ -287,7 +287,7 @@ public class MainMenuManager : MonoBehaviour {
 
 	public void unlockLevels(Transform _target){
 		
-		for(int i=0;i< PlayerPrefs.GetInt(PlayerPrefs.GetString("Scene"),1);i++)
+		for(int i=0;i< PlayerPrefs.GetInt(_target.name,1);i++)
 		{
 			_target.GetChild(i).GetComponent<Button>().interactable=true;
 		}

@@ -34,8 +34,8 @@ public class Player_Camera_Control : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		_x = transform.eulerAngles.y;
-		_y = _cameraTransfrom.localEulerAngles.x;
+		_x = Mathf.DeltaAngle(0,transform.eulerAngles.y);
+		_y = Mathf.DeltaAngle(0,_cameraTransfrom.localEulerAngles.x);
 
 	}
 	

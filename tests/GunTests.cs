@@ -42,6 +42,13 @@ public class GunTests : GameTest
         Assert.Equal(30, Ammo("Rifle")._currentClipCount);
         Assert.Equal((90 - 30 + left).ToString(), TextOf("Ammo Count"));
 
+        Ammo("Rifle")._ammoCount = 10;
+        Fire(0.5f);
+        int missing = 30 - Ammo("Rifle")._currentClipCount;
+        Run("key R", "wait 1.6");
+        Assert.Equal(30, Ammo("Rifle")._currentClipCount);
+        Assert.Equal(10 - missing, Ammo("Rifle")._ammoCount);
+
         Ammo("Rifle")._ammoCount = 3;
         Fire(0.5f);
         Run("key R", "wait 1.6");
@@ -107,5 +114,10 @@ public class GunTests : GameTest
         Run($"click {Manager} switchWeapon", "wait 1.5");
         Assert.True(Obj("Rifle").activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("Weapon"));
+
+        // Fire held into a switch and let go during it stops with the take-out.
+        Run("wait 1", $"click {Manager} onShootingDown", $"click {Manager} switchWeapon", "wait 0.2", $"click {Manager} onShootingUp",
+            "wait 1.5", $"click {Manager} switchWeapon", "wait 4");
+        Assert.Equal(30, Ammo("Rifle")._currentClipCount);
     }
 }

@@ -53,6 +53,7 @@ public class MenuTests : GameTest
         Assert.True(Obj("Level_Snow").activeSelf);
         Assert.False(Obj("Level_Desert").activeSelf);
         Assert.Equal(4, Unlocked("Level_Snow"));
+        Assert.Equal(1, Unlocked("Level_Desert"));
         Run("key Escape");
         Assert.True(Obj("Main Menu").activeSelf);
         Assert.False(Obj("Level Selection").activeSelf);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -33,7 +34,10 @@ public class PlayerTests : GameTest
     public void J14_DragTurnsPlayerAndCameraWithinRangesAndTiltsTheWeapon()
     {
         Play(1);
-        Run("wait 0.2", "drag \"Touch Zone\" 20 0 9");
+        Obj("Main Camera").transform.localRotation = Quaternion.Euler(-10, 0, 0);
+        Run("wait 0.2");
+        Assert.Equal(350f, Obj("Main Camera").transform.localEulerAngles.x, 0);
+        Run("drag \"Touch Zone\" 20 0 9");
         float yaw = Obj("Player").transform.eulerAngles.y;
         Assert.InRange(yaw, 5f, 20f);
         Assert.InRange(Obj("Rifle").transform.localEulerAngles.y, 300f, 359f);
@@ -67,5 +71,16 @@ public class PlayerTests : GameTest
         Assert.Contains(camera, x => x > 0.02f);
         Assert.Contains(camera, x => x < -0.02f);
         Assert.NotEqual(Vector3.zero, Obj("Weapon Holder").transform.localPosition);
+    }
+
+    [Fact]
+    public void J15_OneFootstepClipRepeats()
+    {
+        Play(1);
+        typeof(HeadBob).GetField("_footStepsSound", BindingFlags.Instance | BindingFlags.NonPublic)
+            .SetValue(Get<HeadBob>("Main Camera"), new[] { new AudioClip("step") });
+        Run("axis Vertical 1", "hold LeftShift", "wait 2");
+        Assert.True(Get<AudioSource>("Main Camera").oneShots > 2);
+        Assert.DoesNotContain(Engine.LogLines, l => l.Contains("HeadBob"));
     }
 }
