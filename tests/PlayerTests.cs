@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -77,8 +76,7 @@ public class PlayerTests : GameTest
     public void J15_OneFootstepClipRepeats()
     {
         Play(1);
-        typeof(HeadBob).GetField("_footStepsSound", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(Get<HeadBob>("Main Camera"), new[] { new AudioClip("step") });
+        Scenes.Set(Get<HeadBob>("Main Camera"), "_footStepsSound", new[] { new AudioClip("step") });
         Run("axis Vertical 1", "hold LeftShift", "wait 2");
         Assert.True(Get<AudioSource>("Main Camera").oneShots > 2);
         Assert.DoesNotContain(Engine.LogLines, l => l.Contains("HeadBob"));
