@@ -329,9 +329,9 @@ public class GunController : MonoBehaviour {
 			_localShootingFx._physicalLight.SetActive(true);
 			_localPools.fireBullet(_hitPosition,_shootingPosition.position);
 			_localShootingProperties._currentClipCount--;
-			_localAnimatonComponent[_localAnimationProperties._animationList[0]].time=0f;
-			_localAnimatonComponent[_localAnimationProperties._animationList[0]].speed=_localAnimationProperties._animationSpeed;
-			_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[0]);
+			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Shoot]].time=0f;
+			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Shoot]].speed=_localAnimationProperties._animationSpeed;
+			_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.Shoot]);
 			_localAudioSource.PlayOneShot(_localShootingClips._shootingClip);
 			if(_loadingMode==Loading_Mode.Preload){
 				Invoke("checkAmmoStatus",_preloadTime);
@@ -354,19 +354,19 @@ public class GunController : MonoBehaviour {
 	void reloadGun(){
 		if(! _reloading){
 			_reloading=true;
-			_localAnimatonComponent[_localAnimationProperties._animationList[1]].time=0f;
-			_localAnimatonComponent[_localAnimationProperties._animationList[1]].speed=_localAnimationProperties._animationSpeed;
-			_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[1]);
+			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].time=0f;
+			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].speed=_localAnimationProperties._animationSpeed;
+			_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.Reload]);
 			_localAudioSource.PlayOneShot(_localShootingClips._reloadingClip);
-			Invoke("reloadingComplete",_localAnimatonComponent[_localAnimationProperties._animationList[1]].length);
+			Invoke("reloadingComplete",_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].length);
 		}
 	}
 	//TAKING WEAPON IN
 	void takeInGun(){
 		_localAudioSource.PlayOneShot(_localShootingClips._aimingMode);
-		_localAnimatonComponent[_localAnimationProperties._animationList[2]].time=0f;
-		_localAnimatonComponent[_localAnimationProperties._animationList[2]].speed=_localAnimationProperties._animationSpeed;
-		_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[2]);
+		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]].time=0f;
+		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]].speed=_localAnimationProperties._animationSpeed;
+		_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]);
 		Invoke("checkAmmoStatus",_gunEnableTime);
 		Invoke("_enableshooting",_gunEnableTime);
 	}
@@ -378,9 +378,9 @@ public class GunController : MonoBehaviour {
 		_weaponActive=false;
 		_shoot=false;
 		_localAudioSource.PlayOneShot(_localShootingClips._aimingMode);
-		_localAnimatonComponent[_localAnimationProperties._animationList[3]].time=0f;
-		_localAnimatonComponent[_localAnimationProperties._animationList[3]].speed=_localAnimationProperties._animationSpeed;
-		_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[3]);
+		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]].time=0f;
+		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]].speed=_localAnimationProperties._animationSpeed;
+		_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]);
 		Invoke("disableGun",_gunDisableTime);
 	}
 	public void disableGun(){
