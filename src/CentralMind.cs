@@ -136,7 +136,7 @@ public class CentralMind : MonoBehaviour
         // free path nothing spawns, so fewer than requested may appear.
         if (_availablePaths.Count > 0)
         {
-            GameObject _localreference = Instantiate(_terroristGameObject, _instantiationPoint.position, Quaternion.identity) as GameObject;
+            GameObject _localreference = Instantiate(_terroristGameObject, _instantiationPoint.position, Quaternion.identity);
             Enemy _localreferenceenemyscript = _localreference.GetComponent<Enemy>();
             _localreferenceenemyscript._wayPointIndex = _availablePaths[UnityEngine.Random.Range(0, _availablePaths.Count)] as PathManager;
             _availablePaths.Remove(_localreferenceenemyscript._wayPointIndex);

@@ -380,7 +380,7 @@ public class Enemy : MonoBehaviour
             // The ragdoll is unparented before activation so disabling the enemy leaves it active.
             // The impulse is bullet direction times the impact factor, applied at the hit point.
             _ragDollReference.transform.parent = null;
-            _ragDollReference.gameObject.SetActive(true);
+            _ragDollReference.SetActive(true);
             _ragRigidBody.AddForceAtPosition(_bulletForward * _bulletImpactFactor, _localGameObjectPosition, ForceMode.Impulse);
         }
     }

@@ -237,13 +237,13 @@ public class MainMenuManager : MonoBehaviour {
 		_localAudioSource.PlayOneShot(_clickClip);
 		_currentScene.SetActive(false);
 		
-		if(_currentScene.gameObject.name=="Gun Selection"){
+		if(_currentScene.name=="Gun Selection"){
 			if(!mainmenu.activeSelf){
 				
 				mainmenu.SetActive(true);
 			}
 		}
-		else if(_currentScene.gameObject.name=="Level Selection"){
+		else if(_currentScene.name=="Level Selection"){
 			if(!mainmenu.activeSelf){
 				
 				mainmenu.SetActive(true);
@@ -257,7 +257,7 @@ public class MainMenuManager : MonoBehaviour {
 	public void OnSceneSelection (GameObject _scene){
 
 		_localAudioSource.PlayOneShot(_clickClip);
-		PlayerPrefs.SetString ("Scene", _scene.gameObject.name);
+		PlayerPrefs.SetString ("Scene", _scene.name);
 
 		
 		if (PlayerPrefs.GetString ("Scene") == "Level_Desert") {

@@ -25,7 +25,7 @@ public class PlayerHealth : MonoBehaviour {
         // The static flag survives scene reloads, so it is cleared on each start; otherwise every
         // later hit would be ignored.
         _playerDeath = false;
-        _healthBar =  GameObject.FindGameObjectWithTag("Health Bar").GetComponent<Transform>();
+        _healthBar =  GameObject.FindGameObjectWithTag("Health Bar").transform;
        
         HpText = GameObject.FindGameObjectWithTag("HpText").GetComponent<Text>();
         _currentHealth = _playerMaxHealth;

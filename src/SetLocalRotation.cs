@@ -51,7 +51,7 @@ public class SetLocalRotation : StateMachineBehaviour
         // remaining angle per frame.
         _enemy.rotation = Quaternion.Slerp(_enemy.rotation, targetRotation, Time.deltaTime * _rotationalSmoothing);
         // Keeps only yaw, so the unit never tilts up or down toward the player.
-        _enemy.rotation = Quaternion.Euler(0f, _enemy.transform.eulerAngles.y, 0f);
+        _enemy.rotation = Quaternion.Euler(0f, _enemy.eulerAngles.y, 0f);
     }
 
     public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
