@@ -219,10 +219,9 @@ public class Enemy : MonoBehaviour
         // State behaviours are shared assets, so each gets its owning Enemy here. Their callbacks
         // rely on it.
         ShootingFX_Control[] _stateReference = _localAnimator.GetBehaviours<ShootingFX_Control>();
-        Enemy _localReference = GetComponent<Enemy>();
         foreach (ShootingFX_Control _elementReference in _stateReference)
         {
-            _elementReference._localEnemyReference = _localReference;
+            _elementReference._localEnemyReference = this;
         }
     }
 
@@ -230,10 +229,9 @@ public class Enemy : MonoBehaviour
     public void assignLocalReferenceForMovementFeedBack()
     {
         AnimatorWaypointController[] _stateReference = _localAnimator.GetBehaviours<AnimatorWaypointController>();
-        Enemy _localReference = GetComponent<Enemy>();
         foreach (AnimatorWaypointController _elementReference in _stateReference)
         {
-            _elementReference._localEnemyScriptReference = _localReference;
+            _elementReference._localEnemyScriptReference = this;
         }
     }
 
@@ -241,20 +239,18 @@ public class Enemy : MonoBehaviour
     public void assignLocalSprintingReference()
     {
         CharacterToRest[] _stateReference = _localAnimator.GetBehaviours<CharacterToRest>();
-        Enemy _localReference = GetComponent<Enemy>();
         foreach (CharacterToRest _elementReference in _stateReference)
         {
-            _elementReference._localEnemyScriptReference = _localReference;
+            _elementReference._localEnemyScriptReference = this;
         }
     }
 
     public void assignLocalRotation()
     {
         SetLocalRotation[] _stateReference = _localAnimator.GetBehaviours<SetLocalRotation>();
-        Enemy _localReference = GetComponent<Enemy>();
         foreach (SetLocalRotation _elementReference in _stateReference)
         {
-            _elementReference._localEnemyReference = _localReference;
+            _elementReference._localEnemyReference = this;
         }
     }
 

@@ -79,7 +79,7 @@ public class HeadBob : MonoBehaviour {
 		if(_localFootStepCounter>=_footStepSoundTarget){
 			_localAudioSource.PlayOneShot(_localNumerator.Current);
 			_localNumerator.MoveNext();
-			_localFootStepCounter*=0f;
+			_localFootStepCounter=0f;
 		}
 	}
 

@@ -15,7 +15,6 @@ public class PlayerHealth : MonoBehaviour {
     private RawImage _demageSprite;
     private Gamemanager _localGamemanager;
     public static bool _playerDeath = false;
-    int iValue;
     Text HpText;
     // Use this for initialization
     void Start () {
@@ -34,8 +33,7 @@ public class PlayerHealth : MonoBehaviour {
         _localGamemanager = GameObject.FindGameObjectWithTag("Gamemanager").GetComponent<Gamemanager>();
 
         // The label shows a percentage: 350 of 500 gives scale 0.7 and "Hp70".
-        iValue = Mathf.RoundToInt(_healthBar.localScale.x * 100);
-        HpText.text = "Hp" + iValue;
+        HpText.text = "Hp" + Mathf.RoundToInt(_healthBar.localScale.x * 100);
     }
 	
 	// Update is called once per frame
@@ -58,8 +56,7 @@ public class PlayerHealth : MonoBehaviour {
         }
         else {
             _healthBar.localScale = new Vector3(_currentHealth / _playerMaxHealth, 1, 1);
-            iValue = Mathf.RoundToInt(_healthBar.localScale.x * 100);
-            HpText.text = "Hp" + iValue;
+            HpText.text = "Hp" + Mathf.RoundToInt(_healthBar.localScale.x * 100);
             // Each hit raises the flash alpha, which Update then fades back toward 0.
             _demageSprite.color = new Color(1, 1, 1, _demageSprite.color.a + _demangeAmmount);
         }   
