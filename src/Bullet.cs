@@ -56,12 +56,12 @@ public class Bullet : MonoBehaviour {
 			}
 			else{
 				_newPosition+=_velocity*Time.deltaTime;
-				Vector3 forwrad=_newPosition-_oldPosition;
-				float distance=forwrad.magnitude;
+				Vector3 forward=_newPosition-_oldPosition;
+				float distance=forward.magnitude;
 
 				RaycastHit _localRayCast;
 
-				if((distance>0)&&Physics.Raycast(_oldPosition,forwrad,out _localRayCast, distance,_localLayerMask)) {
+				if((distance>0)&&Physics.Raycast(_oldPosition,forward,out _localRayCast, distance,_localLayerMask)) {
 					
 					_newPosition=_localRayCast.point;
 					Quaternion rotation=Quaternion.FromToRotation(Vector3.up,_localRayCast.normal);

@@ -116,10 +116,10 @@ public class CentralMind : MonoBehaviour
             // Refill up to the in-scene maximum, trimmed so kills plus alive plus new never
             // exceeds the target. Example: target 10, max 3, kills 8, alive 0 gives 3, extra 1, so
             // 2 spawn.
-            int _localInstantiationCOunt = (Mathf.Abs(_maximumInSceneEnemiesCount - _localAvailableEnemies.Count));
-            var _extra = ((_localInstantiationCOunt + _localKill + _localAvailableEnemies.Count) > _enemiesToKill) ? ((_localInstantiationCOunt + _localKill + _localAvailableEnemies.Count) - _enemiesToKill) : 0;
-            _localInstantiationCOunt = _localInstantiationCOunt - Mathf.Abs(_extra);
-            for (int localCounter = 0; localCounter < _localInstantiationCOunt; localCounter++)
+            int _localInstantiationCount = (Mathf.Abs(_maximumInSceneEnemiesCount - _localAvailableEnemies.Count));
+            var _extra = ((_localInstantiationCount + _localKill + _localAvailableEnemies.Count) > _enemiesToKill) ? ((_localInstantiationCount + _localKill + _localAvailableEnemies.Count) - _enemiesToKill) : 0;
+            _localInstantiationCount = _localInstantiationCount - Mathf.Abs(_extra);
+            for (int localCounter = 0; localCounter < _localInstantiationCount; localCounter++)
                 this.localInstantiate();
         }
     }

@@ -97,16 +97,16 @@ public class FPSController : MonoBehaviour
         Vector3 velocity = transform.forward * _input.y * localSpeed + transform.right * _input.x * _strafeSpeed;
 
 
-        float Localvelocity = _localRigidBody.velocity.y;
+        float verticalVelocity = _localRigidBody.velocity.y;
         bool jump = Input.GetButton("Jump");
 
         if (grounded && jump)
         {
-            Localvelocity += _jumpSpeed;
+            verticalVelocity += _jumpSpeed;
             grounded = false;
         }
 
-        _localRigidBody.velocity = velocity + transform.up * Localvelocity;
+        _localRigidBody.velocity = velocity + transform.up * verticalVelocity;
 
 
         if (velocity.magnitude > 0f || !grounded)

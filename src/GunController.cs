@@ -199,7 +199,7 @@ public class GunController : MonoBehaviour {
 	private Vector3 _hitPosition=Vector3.zero;
 
 	//ANIMATION COMPONENT
-	private Animation _localAnimatonComponent;
+	private Animation _localAnimationComponent;
 
 	//LOCAL AUDIO SOURCE
 	private AudioSource _localAudioSource;
@@ -264,7 +264,7 @@ public class GunController : MonoBehaviour {
 		_mainCamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
 		_localCentralMind = GameObject.FindGameObjectWithTag("Central Mind").GetComponent<CentralMind>();
 		_localSniperScopeProperties.setSniperScopeProperties(GameObject.FindGameObjectWithTag("Weapon Camera").GetComponent<Camera>(),_mainCamera,GameObject.FindGameObjectWithTag("Sniper Scope").GetComponent<GUITexture>(),GameObject.FindGameObjectWithTag("Cross Hair").GetComponent<GUITexture>());
-		_localAnimatonComponent = GetComponent<Animation>();
+		_localAnimationComponent = GetComponent<Animation>();
 		_localAudioSource = gameObject.AddComponent<AudioSource>();
 		_localShootingProperties._ammountCountText = GameObject.FindGameObjectWithTag("Ammo Count").GetComponent<UnityEngine.UI.Text>();
 		Gamemanager._gunShootingEventPressed += shootButtonPressed;
@@ -329,9 +329,9 @@ public class GunController : MonoBehaviour {
 			_localShootingFx._physicalLight.SetActive(true);
 			_localPools.fireBullet(_hitPosition,_shootingPosition.position);
 			_localShootingProperties._currentClipCount--;
-			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Shoot]].time=0f;
-			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Shoot]].speed=_localAnimationProperties._animationSpeed;
-			_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.Shoot]);
+			_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.Shoot]].time=0f;
+			_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.Shoot]].speed=_localAnimationProperties._animationSpeed;
+			_localAnimationComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.Shoot]);
 			_localAudioSource.PlayOneShot(_localShootingClips._shootingClip);
 			if(_loadingMode==Loading_Mode.Preload){
 				Invoke("checkAmmoStatus",_preloadTime);
@@ -354,19 +354,19 @@ public class GunController : MonoBehaviour {
 	void reloadGun(){
 		if(! _reloading){
 			_reloading=true;
-			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].time=0f;
-			_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].speed=_localAnimationProperties._animationSpeed;
-			_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.Reload]);
+			_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].time=0f;
+			_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].speed=_localAnimationProperties._animationSpeed;
+			_localAnimationComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.Reload]);
 			_localAudioSource.PlayOneShot(_localShootingClips._reloadingClip);
-			Invoke("reloadingComplete",_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].length);
+			Invoke("reloadingComplete",_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.Reload]].length);
 		}
 	}
 	//TAKING WEAPON IN
 	void takeInGun(){
 		_localAudioSource.PlayOneShot(_localShootingClips._aimingMode);
-		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]].time=0f;
-		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]].speed=_localAnimationProperties._animationSpeed;
-		_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]);
+		_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]].time=0f;
+		_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]].speed=_localAnimationProperties._animationSpeed;
+		_localAnimationComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.TakeIn]);
 		Invoke("checkAmmoStatus",_gunEnableTime);
 		Invoke("_enableshooting",_gunEnableTime);
 	}
@@ -378,9 +378,9 @@ public class GunController : MonoBehaviour {
 		_weaponActive=false;
 		_shoot=false;
 		_localAudioSource.PlayOneShot(_localShootingClips._aimingMode);
-		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]].time=0f;
-		_localAnimatonComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]].speed=_localAnimationProperties._animationSpeed;
-		_localAnimatonComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]);
+		_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]].time=0f;
+		_localAnimationComponent[_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]].speed=_localAnimationProperties._animationSpeed;
+		_localAnimationComponent.CrossFade(_localAnimationProperties._animationList[(int)Animation_Type.TakeOut]);
 		Invoke("disableGun",_gunDisableTime);
 	}
 	public void disableGun(){

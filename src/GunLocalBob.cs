@@ -47,13 +47,13 @@ public class GunLocalBob : MonoBehaviour {
 
 	void weaponBobbing(){
 		float _horizontalPos=0f;
-		float _verticalayPos=0f;
+		float _verticalPos=0f;
 		Vector3 _localEndPosition=Vector3.zero;
 		Vector3 _localJumpingPosition=_localMidPoint;
 
 		//GETTING RAW VALUES FROM GENERATED CURVES FOR BOB SPEED
 		_horizontalPos = Mathf.Sin(_localInputCurve*2);
-		_verticalayPos = Mathf.Sin(_localInputCurve);
+		_verticalPos = Mathf.Sin(_localInputCurve);
 
 
 		//INCREMENTING BOB SPEED
@@ -65,7 +65,7 @@ public class GunLocalBob : MonoBehaviour {
 		}
 		//1.)IF A BOB SPEED ACHIEVED
 		if(_horizontalPos != 0){
-			float _x = _verticalayPos*_localBobingSpeed;
+			float _x = _verticalPos*_localBobingSpeed;
 			float _y = _horizontalPos*_localBobingSpeed;
 
 			//NOW ASSIGN VALUES TO FOR PER FRAME CALCUALTION OF FINAL POSITION SIMULATING WAVES

@@ -26,7 +26,7 @@ public class HeadBob : MonoBehaviour {
 	private float _localFootStepCounter=0f;
 	
 	//LAST CHARACTER POSITION
-	private Vector3 _localLastPostion;
+	private Vector3 _localLastPosition;
 	private FPSController _localFPSController;
 	
 	//AUDIO SOURCE
@@ -47,7 +47,7 @@ public class HeadBob : MonoBehaviour {
 	}// Use this for initialization
 	void Start () {
 		_localFPSController = transform.parent.GetComponent<FPSController>();
-		_localLastPostion = transform.parent.position;
+		_localLastPosition = transform.parent.position;
 		_localAudioSource = GetComponent<AudioSource>();
 		_localNumerator = _localSoundNumerator();
 		_localNumerator.MoveNext();
@@ -65,12 +65,12 @@ public class HeadBob : MonoBehaviour {
 	}
 	void LateUpdate(){
 		if(getGroundedState){
-			_headBobStepCounter+= Vector3.Distance(_localLastPostion,transform.parent.position)*(getWalkingState?_headBobSpeedRunning:_headBobSpeedWalking);
+			_headBobStepCounter+= Vector3.Distance(_localLastPosition,transform.parent.position)*(getWalkingState?_headBobSpeedRunning:_headBobSpeedWalking);
 		}
 		//ASSIGN POSITION FOR CAMERA HEADBOB ALONG X-AXIS
 		transform.localPosition = new Vector3(Mathf.Sin(_headBobStepCounter)*_headBobAmmountX,transform.localPosition.y,transform.localPosition.z);
 		transform.localPosition = new Vector3(transform.localPosition.x,Mathf.Cos(_headBobStepCounter*2)*_headBobAmmountY*-1,transform.localPosition.z);
-		_localLastPostion = transform.parent.position;
+		_localLastPosition = transform.parent.position;
 	}
 	
 	//FOR SETTING THE FOOT STEP SPEED FOR SOUND

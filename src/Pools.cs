@@ -127,38 +127,38 @@ public class Pools : MonoBehaviour {
     /// The ref parameter replaces the caller's field; bullets are left active here, unlike effects
     /// and decals.
     /// </summary>
-    void localPrefabInstantiation(int _count,ref Bullet[] _localInstance,GameObject _bulletPrefab)
+    void localPrefabInstantiation(int _count,ref Bullet[] _localInstance,GameObject _prefab)
     {
         //Initialization for the array
         _localInstance = new Bullet[_count];
         for (int i = 0; i < _localInstance.Length; i++)
         {
-            _localInstance[i] = Instantiate(_bulletPrefab, Vector3.zero, Quaternion.identity).GetComponent<Bullet>();
+            _localInstance[i] = Instantiate(_prefab, Vector3.zero, Quaternion.identity).GetComponent<Bullet>();
             // Parenting keeps every pooled object under this one in the hierarchy.
             _localInstance[i].gameObject.transform.parent = transform;
         }
     }
 
-    void localPrefabFXInstantiation(int _count, ref FXPools[] _localInstance, GameObject _bulletPrefab)
+    void localPrefabFXInstantiation(int _count, ref FXPools[] _localInstance, GameObject _prefab)
     {
         //Initialization for the array
         _localInstance = new FXPools[_count];
         for (int i = 0; i < _localInstance.Length; i++)
         {
-            _localInstance[i] = Instantiate(_bulletPrefab, Vector3.zero, Quaternion.identity).GetComponent<FXPools>();
+            _localInstance[i] = Instantiate(_prefab, Vector3.zero, Quaternion.identity).GetComponent<FXPools>();
             _localInstance[i].gameObject.transform.parent = transform;
             // Inactive means available; activation by a fire method is what starts the effect.
             _localInstance[i].gameObject.SetActive(false);
         }
     }
     
-    void localPrefabDecalInstantiation(int _count, ref BulletDecals[] _localInstance, GameObject _bulletPrefab)
+    void localPrefabDecalInstantiation(int _count, ref BulletDecals[] _localInstance, GameObject _prefab)
     {
         //Initialization for the array
         _localInstance = new BulletDecals[_count];
         for (int i = 0; i < _localInstance.Length; i++)
         {
-            _localInstance[i] = Instantiate(_bulletPrefab, Vector3.zero, Quaternion.identity).GetComponent<BulletDecals>();
+            _localInstance[i] = Instantiate(_prefab, Vector3.zero, Quaternion.identity).GetComponent<BulletDecals>();
             _localInstance[i].gameObject.transform.parent = transform;
             _localInstance[i].gameObject.SetActive(false);
         }
