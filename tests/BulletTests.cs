@@ -16,7 +16,7 @@ public class BulletTests : GameTest
     static void Turn(float degrees) => Run($"drag \"Touch Zone\" {degrees / 3} 0 30", "wait 1");
 
     [Fact]
-    public void J20_BulletsHitWallMetalEnemyAndPlayer()
+    public void BulletsHitWallMetalEnemyAndPlayer()
     {
         Play(1);
         Run("wait 1");
@@ -40,7 +40,7 @@ public class BulletTests : GameTest
     }
 
     [Fact]
-    public void J20_ABusyPoolFiresNothingAndBulletsReturnAtEndOfLife()
+    public void ABusyPoolFiresNothingAndBulletsReturnAtEndOfLife()
     {
         Play(1);
         Run("wait 1");
@@ -55,7 +55,7 @@ public class BulletTests : GameTest
     }
 
     [Fact]
-    public void J21_ImpactEffectPlaysAtTheHitAndReturnsToThePool()
+    public void ImpactEffectPlaysAtTheHitAndReturnsToThePool()
     {
         Play(30);
         Run("wait 1");

@@ -24,7 +24,7 @@ public class EnemyTests : GameTest
     static Enemy[] Living => Object.FindObjectsOfType<Enemy>();
 
     [Fact]
-    public void J22_AlertedUnitsTurnToThePlayerAndShootUntilItDies()
+    public void AlertedUnitsTurnToThePlayerAndShootUntilItDies()
     {
         Play(30);
         Run("wait 1");
@@ -49,7 +49,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void J23_PatrolRestsAtItsWaypointWalksOnAndSprintsWhenAlerted()
+    public void PatrolRestsAtItsWaypointWalksOnAndSprintsWhenAlerted()
     {
         Play(1);
         Run("wait 2.6");
@@ -69,7 +69,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void J24_AUnitFallsOnItsLastHit()
+    public void AUnitFallsOnItsLastHit()
     {
         Play(1);
         Run("wait 0.1");
@@ -89,7 +89,7 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
-    public void J25_ReinforcementsFillFreePathsUpToTheTargetThenWin()
+    public void ReinforcementsFillFreePathsUpToTheTargetThenWin()
     {
         Play(1);
         Run("wait 0.5");

@@ -10,7 +10,7 @@ public class GameplayTests : GameTest
     static AudioMixerSnapshot Snapshot() => Field<AudioMixerSnapshot>(Get<Gamemanager>(Manager), "_pause").audioMixer.current;
 
     [Fact]
-    public void J08_LevelLoadSetsHealthGunEnvironmentAndPosition()
+    public void LevelLoadSetsHealthGunEnvironmentAndPosition()
     {
         PlayerPrefs.SetInt("Weapon", 2);
         Play(11);
@@ -26,7 +26,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J08_LevelRangesPickEnvironmentAndHideNextOnTenthLevels()
+    public void LevelRangesPickEnvironmentAndHideNextOnTenthLevels()
     {
         Play(10);
         Assert.True(Obj("Desert(Clone)").activeInHierarchy);
@@ -38,7 +38,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J09_EscapePausesAndResumes()
+    public void EscapePausesAndResumes()
     {
         Play(1);
         Engine.LogLines.Clear();
@@ -57,7 +57,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J10_LeaveRetryNextAndCancel()
+    public void LeaveRetryNextAndCancel()
     {
         Play(5);
         Run($"click {Manager} OnPause", $"click {Manager} OnCancelQuit \"Pause Dialog\"");
@@ -77,7 +77,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J11_WinShowsTheDialogUnlocksTheNextLevelThenPauses()
+    public void WinShowsTheDialogUnlocksTheNextLevelThenPauses()
     {
         PlayerPrefs.SetString("Scene", "Level_Desert");
         Play(3);
@@ -93,7 +93,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J11_WinNeverLowersProgressAndTheGroupsLastLevelSavesTen()
+    public void WinNeverLowersProgressAndTheGroupsLastLevelSavesTen()
     {
         PlayerPrefs.SetString("Scene", "Level_Snow");
         PlayerPrefs.SetInt("Level_Snow", 7);
@@ -105,7 +105,7 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
-    public void J12_HitsLowerHealthFlashAndLoseOnce()
+    public void HitsLowerHealthFlashAndLoseOnce()
     {
         Play(1);
         Run("click Player decreaseHealth 25");

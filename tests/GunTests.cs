@@ -10,7 +10,7 @@ public class GunTests : GameTest
         Field<GunController.ShootingProperties>(Get<GunController>(gun), "_localShootingProperties");
 
     [Fact]
-    public void J16_AutomaticFireFlashesShootsFromThePoolAndAlerts()
+    public void AutomaticFireFlashesShootsFromThePoolAndAlerts()
     {
         Play(1);
         var enemies = Object.FindObjectsOfType<Enemy>().Select(e => e.GetComponent<Animator>()).ToArray();
@@ -30,7 +30,7 @@ public class GunTests : GameTest
     }
 
     [Fact]
-    public void J17_ReloadTakesTheClipLengthAndFillsFromTheAmmo()
+    public void ReloadTakesTheClipLengthAndFillsFromTheAmmo()
     {
         Play(1);
         Run("drag \"Touch Zone\" -60 0 10", "wait 1");
@@ -60,7 +60,7 @@ public class GunTests : GameTest
     }
 
     [Fact]
-    public void J17_AnEmptyClipReloadsOnItsOwn()
+    public void AnEmptyClipReloadsOnItsOwn()
     {
         Play(1);
         Run("wait 1");
@@ -72,7 +72,7 @@ public class GunTests : GameTest
     }
 
     [Fact]
-    public void J18_AimZoomsAndTheSniperScopeTakesOver()
+    public void AimZoomsAndTheSniperScopeTakesOver()
     {
         Play(1);
         Run("wait 1", $"click {Manager} gunZoom", "wait 1");
@@ -97,7 +97,7 @@ public class GunTests : GameTest
     }
 
     [Fact]
-    public void J19_SwitchTakesTheGunOutAndTheNextOneIn()
+    public void SwitchTakesTheGunOutAndTheNextOneIn()
     {
         Play(1);
         Run("wait 1", $"click {Manager} switchWeapon", "wait 0.1");

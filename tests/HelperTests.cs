@@ -20,7 +20,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J26_ArrowFollowsHeadingAndIconsFollowLivingUnits()
+    public void ArrowFollowsHeadingAndIconsFollowLivingUnits()
     {
         Play(1);
         Run("wait 0.5", "drag \"Touch Zone\" 10 0 30", "wait 1");
@@ -33,7 +33,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J27_AFallSlowsTimeUntilTheDummyCameraGoes()
+    public void AFallSlowsTimeUntilTheDummyCameraGoes()
     {
         Play(1);
         var mixer = Field<AudioMixerSnapshot>(Get<Gamemanager>("Gamemanager"), "_pause").audioMixer;
@@ -48,7 +48,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J28_BloodProjectorIsDestroyedAfterItsInterval()
+    public void BloodProjectorIsDestroyedAfterItsInterval()
     {
         Play(1);
         var blood = Field<GameObject>(KillStaticUnit(), "_localBloodProjector");
@@ -59,7 +59,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J29_SmokeIsSwitchedOffAndOnEveryFewSeconds()
+    public void SmokeIsSwitchedOffAndOnEveryFewSeconds()
     {
         Play(1);
         var counter = Obj("Smoke").AddComponent<EnableCounter>();
@@ -72,7 +72,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J30_EachDecalUseTurnsItByARandomZAngle()
+    public void EachDecalUseTurnsItByARandomZAngle()
     {
         Play(1);
         Run("wait 0.1");
@@ -87,7 +87,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J31_HitLocationsDrawARedSphereGizmo()
+    public void HitLocationsDrawARedSphereGizmo()
     {
         Play(1);
         Run("wait 0.1");
@@ -96,7 +96,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J32_HandIKGoalsFollowTheirTargets()
+    public void HandIKGoalsFollowTheirTargets()
     {
         Play(1);
         Run("wait 0.5");
@@ -108,7 +108,7 @@ public class HelperTests : GameTest
     }
 
     [Fact]
-    public void J33_SniperScopeScalesByTheScreenRatio()
+    public void SniperScopeScalesByTheScreenRatio()
     {
         Play(1);
         Run("wait 0.1");

@@ -7,7 +7,7 @@ public class MenuTests : GameTest
     const string Menu = "MainMenuManager";
 
     [Fact]
-    public void J01_SplashSetsTimeAndSleepThenLoadsTheMenu()
+    public void SplashSetsTimeAndSleepThenLoadsTheMenu()
     {
         var sound = Get<AudioSource>("Splash");
         Time.timeScale = 0.5f;
@@ -21,7 +21,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J02_MenuStartAppliesTheSavedSound()
+    public void MenuStartAppliesTheSavedSound()
     {
         PlayerPrefs.SetFloat("Sound", 0);
         Run("wait 3.1");
@@ -32,7 +32,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J03_SoundToggleFlipsTheSettingVolumeAndIcon()
+    public void SoundToggleFlipsTheSettingVolumeAndIcon()
     {
         Run("wait 3.1", $"click {Menu} OnSound");
         Assert.Equal(0f, PlayerPrefs.GetFloat("Sound"));
@@ -44,7 +44,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J04_MenuNavigationAndQuitDialog()
+    public void MenuNavigationAndQuitDialog()
     {
         PlayerPrefs.SetString("Scene", "Level_Snow");
         PlayerPrefs.SetInt("Level_Snow", 4);
@@ -78,7 +78,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J05_EnvironmentChoiceSavesAndUnlocksItsGroup()
+    public void EnvironmentChoiceSavesAndUnlocksItsGroup()
     {
         Run("wait 3.1", $"click {Menu} OnPlay");
         Assert.True(Obj("Level_Desert").activeSelf);
@@ -92,7 +92,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J06_LevelStartShowsLoadingAndLoadsGameplay()
+    public void LevelStartShowsLoadingAndLoadsGameplay()
     {
         Run("wait 3.1", $"click {Menu} OnPlay");
         var loading = Obj("Loading");
@@ -105,7 +105,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J07_MoreGamesOpensTheLink()
+    public void MoreGamesOpensTheLink()
     {
         Run("wait 3.1", $"click {Menu} OnMoreGames https://games.example");
         Assert.True(Logged("OpenURL: https://games.example"));

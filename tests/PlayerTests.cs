@@ -7,7 +7,7 @@ public class PlayerTests : GameTest
     static Vector3 PlayerAt => Obj("Player").transform.position;
 
     [Fact]
-    public void J13_MoveWalkRunStrafeAndJump()
+    public void MoveWalkRunStrafeAndJump()
     {
         Play(1);
         Run("wait 0.5");
@@ -30,7 +30,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J14_DragTurnsPlayerAndCameraWithinRangesAndTiltsTheWeapon()
+    public void DragTurnsPlayerAndCameraWithinRangesAndTiltsTheWeapon()
     {
         Play(1);
         Obj("Main Camera").transform.localRotation = Quaternion.Euler(-10, 0, 0);
@@ -51,7 +51,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J15_RunningBobsTheCameraAndGunAndStepsBackAndForth()
+    public void RunningBobsTheCameraAndGunAndStepsBackAndForth()
     {
         Play(1);
         Run("wait 1");
@@ -73,7 +73,7 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void J15_OneFootstepClipRepeats()
+    public void OneFootstepClipRepeats()
     {
         Play(1);
         Scenes.Set(Get<HeadBob>("Main Camera"), "_footStepsSound", new[] { new AudioClip("step") });
