@@ -5,8 +5,6 @@ using Xunit;
 
 public class GameplayTests : GameTest
 {
-    const string Manager = "Gamemanager";
-
     static AudioMixerSnapshot Snapshot() => Field<AudioMixerSnapshot>(Get<Gamemanager>(Manager), "_pause").audioMixer.current;
 
     [Fact]

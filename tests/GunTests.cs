@@ -4,8 +4,6 @@ using Xunit;
 
 public class GunTests : GameTest
 {
-    const string Manager = "Gamemanager";
-
     static GunController.ShootingProperties Ammo(string gun) =>
         Field<GunController.ShootingProperties>(Get<GunController>(gun), "_localShootingProperties");
 

@@ -36,7 +36,7 @@ public class HelperTests : GameTest
     public void AFallSlowsTimeUntilTheDummyCameraGoes()
     {
         Play(1);
-        var mixer = Field<AudioMixerSnapshot>(Get<Gamemanager>("Gamemanager"), "_pause").audioMixer;
+        var mixer = Field<AudioMixerSnapshot>(Get<Gamemanager>(Manager), "_pause").audioMixer;
         KillStaticUnit();
         var dummy = Obj("Dummy Camera");
         Assert.Equal(0.3f, Time.timeScale);
